@@ -1,5 +1,4 @@
 using BRADADEX.App.ViewModels.Authorisation;
-using BRADADEX.App.Views.Homepage;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 
 
-using BRADADEX.App.Helpers;
 
 using BRADADEX.App.ViewModels.Wellness;
 

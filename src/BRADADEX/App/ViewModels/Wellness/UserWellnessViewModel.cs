@@ -1,4 +1,3 @@
-using BRADADEX.App.CustomControls;
 using BRADADEX.App.Models;
 using BRADADEX.App.Services;
 using Microcharts;

@@ -1,0 +1,8 @@
+namespace BRADADEX.App.Models
+{
+    public class CountryModel
+    {
+        public int CountryId { get; set; }
+        public string CountryName { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRADADEX.App.Models
+{
+    public class MeasurementModel
+    {
+        public int MeasurementId { get; set; }
+        public string MeasurementDesc { get; set; }
+    }
+}
