@@ -52,6 +52,12 @@ namespace BRADADEX.App.Views
             {
                 CountryPicker.SelectedIndex = Model.Countries.FindIndex(x => x.CountryId == Model.Country.CountryId);
             }
+            else
+            {
+                // The XAML's SelectedIndex is set before the countries are bound, which drops it;
+                // a new user starts on that same country.
+                CountryPicker.SelectedIndex = 106;
+            }
 
             if (!isFirstLogin)
             {

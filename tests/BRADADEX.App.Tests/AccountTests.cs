@@ -1,3 +1,4 @@
+using System.Linq;
 using BRADADEX.App.Services;
 using Xunit;
 using static BRADADEX.App.Tests.Driver;
@@ -52,6 +53,55 @@ namespace BRADADEX.App.Tests
 
             LogIn(email, "secret");
             Assert.IsType<Views.UserDetailsPage>(Screen);
+        }
+    
+        [Fact]
+        public void LoginRoutesByAccountState()
+        {
+            var email = AppFixture.LoggedInUser();
+            ApiHelper.AuthToken = null;
+            Start(() => new App());
+
+            LogIn(email, "wrong");
+            Assert.Equal("Error: Incorrect email or password", LastAlert);
+            Assert.IsType<Views.LoginPage>(Screen);
+
+            LogIn(email, "secret");
+            Assert.IsType<Views.ViewProgress>(Screen);
+
+            var unconfirmed = AppFixture.NewEmail();
+            ApiHelper.AuthToken = null;
+            ApiHelper.Post("api/register", new { FirstName = "A", Surname = "B", Email = unconfirmed, Password = "secret" });
+            Start(() => new App());
+            LogIn(unconfirmed, "secret");
+            Assert.IsType<Views.AuthenticatePage>(Screen);
+        }
+
+        [Fact]
+        public void ForgotAndResetPassword()
+        {
+            var email = AppFixture.LoggedInUser();
+            ApiHelper.AuthToken = null;
+            Start(() => new App());
+
+            Tap(((Xamarin.Forms.StackLayout)((Xamarin.Forms.ScrollView)((Views.LoginPage)Screen).Content).Content).Children.OfType<Xamarin.Forms.Label>().Single());
+            Assert.IsType<Views.SendResetPasswordPage>(Screen);
+            Do(() => ((Views.SendResetPasswordPage)Screen).Model.Email = email);
+            Click("SendCodeButton");
+            Assert.IsType<Views.ResetPasswordPage>(Screen);
+
+            Type("Email", AppFixture.MailedCode(email));
+            Type("NewPassword", "renewed");
+            Type("ConfirmPassword", "other");
+            Click("ResetPasswordButton");
+            Assert.Equal("Error: Passwords do not match", LastAlert);
+
+            Type("ConfirmPassword", "renewed");
+            Click("ResetPasswordButton");
+            Assert.IsType<Views.LoginPage>(Screen);
+
+            LogIn(email, "renewed");
+            Assert.IsType<Views.ViewProgress>(Screen);
         }
     }
 }
