@@ -25,9 +25,10 @@ namespace BRADADEX.App.Views
             var charts = Model.LoadCharts();
             if (charts.Any())
             {
-                // Calling InitializeComponent again rebuilds the page content from XAML, so Stats
-                // is visible and NoStats hidden once more each time the page appears with data.
-                InitializeComponent();
+                // Stats is visible and NoStats hidden once more each time the page appears with
+                // data.
+                Stats.IsVisible = true;
+                NoStats.IsVisible = false;
                 // Index order matters: LoadCharts is expected to return workload, speed and
                 // capacity charts in that order; fewer than three entries throws here.
                 WorkloadChart.Chart = charts[0];
