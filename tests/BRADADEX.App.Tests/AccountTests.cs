@@ -37,8 +37,10 @@ namespace BRADADEX.App.Tests
             Register(email, "secret", "other");
             Assert.Equal("Error: Passwords do not match", LastAlert);
             Assert.IsType<Views.RegisterPage>(Screen);
+            Assert.Equal(Xamarin.Forms.Color.Red, Find<Xamarin.Forms.Entry>("MatchingPassword").TextColor);
 
             Type("MatchingPassword", "secret");
+            Assert.Equal(Xamarin.Forms.Color.Default, Find<Xamarin.Forms.Entry>("MatchingPassword").TextColor);
             Click("RegisterButton");
             Assert.IsType<Views.AuthenticatePage>(Screen);
 

@@ -60,7 +60,9 @@ namespace BRADADEX.App.Tests
             Assert.Equal("04:00", Find<Label>("Stopwatch").Text);
             MoveClock(TimeSpan.FromSeconds(2));
             Assert.Equal(("03:58", "0.56 km"), (Find<Label>("Stopwatch").Text, Find<Label>("DistanceOne").Text));
-            MoveClock(TimeSpan.FromSeconds(238));
+            MoveClock(TimeSpan.FromSeconds(237));
+            Assert.Equal("00:01", Find<Label>("Stopwatch").Text);
+            MoveClock(TimeSpan.FromSeconds(1));
 
             Assert.IsType<Views.TestPerformanceFinished>(Screen);
             Assert.Equal("1.11 km", Find<Label>("DistanceOne").Text);
