@@ -1,5 +1,6 @@
 using BRADADEX.App.Models;
 using BRADADEX.App.Services;
+using BRADADEX.App.ViewModels.Activity;
 using Microcharts;
 using Newtonsoft.Json;
 using SkiaSharp;
@@ -65,9 +66,10 @@ namespace BRADADEX.App.ViewModels.UserDetails
 
         private static List<UserActivityModel> GetActivities(DateTime dateTo)
         {
-            var result = ApiHelper.Get("api/useractivity", new Dictionary<string, string>() { { "dateTo", dateTo.ToShortDateString() } });
+            var activities = new UserActivityViewModel { DateTo = dateTo };
+            activities.Load();
 
-            return JsonConvert.DeserializeObject<List<UserActivityModel>>(result);
+            return activities.UserActivities;
         }
 
         private static ChartEntry CreateEntry(double value, string label)
