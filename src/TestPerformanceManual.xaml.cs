@@ -15,7 +15,7 @@ namespace BRADADEX.App.Views
         {
             BindingContext = Model = new TestPerformanceManualViewModel(model);
             // DisplayAlert's task is discarded, so the handler returns before the alert closes; on
-            // success the page push below runs without waiting for the user to dismiss it.
+            // success the dashboard below replaces this page without waiting for the user to dismiss it.
             Model.DisplayPrompt += (string title, string message) => DisplayAlert(title, message, "OK");
 
             // The view model is created and set as BindingContext before the XAML loads, so
@@ -23,14 +23,14 @@ namespace BRADADEX.App.Views
             InitializeComponent();
         }
 
-        private async void SubmitDistanceButton_Clicked(object sender, EventArgs e)
+        private void SubmitDistanceButton_Clicked(object sender, EventArgs e)
         {
             if(Model.SubmitTest())
             {
                 Model.DisplayPrompt("Success", "Performance Tracked");
-                // Pushes a new Dashboard on top of this page rather than popping, so back
-                // navigation returns here.
-                await Navigation.PushAsync(new Dashboard());
+                // Replacing MainPage clears the navigation stack, so Back cannot return to the
+                // submitted form.
+                Application.Current.MainPage = new NavigationPage(new Dashboard());
             }
             else
             {

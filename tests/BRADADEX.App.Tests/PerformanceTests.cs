@@ -37,6 +37,8 @@ namespace BRADADEX.App.Tests
             Type("DistanceEntryMetres", "250");
             Click("SubmitDistanceButton");
             Assert.Equal("Success: Performance Tracked", LastAlert);
+            Do(() => AppFixture.Host.App.MainPage.SendBackButtonPressed());
+            Assert.IsType<Views.ViewProgress>(Screen);
 
             Choose("Performances");
             var test = Find<ListView>("Performances").ItemsSource.Cast<UserPerformanceModel>().Single();
