@@ -24,9 +24,9 @@ namespace BRADADEX.App.ViewModels.Wellness
             SetDateTo();
 
             // The date goes as a short date string in the current culture.
-            string s = ApiHelper.Get("api/userwellness", new Dictionary<string, string>() { { "dateTo", DateTo.ToShortDateString() } });
+            string result = ApiHelper.Get("api/userwellness", new Dictionary<string, string>() { { "dateTo", DateTo.ToShortDateString() } });
 
-            List<UserWellnessModel> userWellnesses = JsonConvert.DeserializeObject<List<UserWellnessModel>>(s);
+            List<UserWellnessModel> userWellnesses = JsonConvert.DeserializeObject<List<UserWellnessModel>>(result);
 
             List<ChartEntry> entries = new List<ChartEntry>();
 
