@@ -88,7 +88,7 @@ namespace BRADADEX.App.Views
 
         private void PainLevel_ValueChanged(object sender, ValueChangedEventArgs e)
         {
-            Slider slider = (Slider)GetSliderValue(sender, e);
+            Slider slider = GetSliderValue(sender, e);
             Model.PainLevel = slider.Value;
         }
 

@@ -46,7 +46,7 @@ namespace BRADADEX.App.ViewModels.Wellness
                     uwModel = new UserWellnessModel { HoursSlept = 0, Date = DateTo.AddDays(-6 + i) };
                 }
 
-                entries.Add(new ChartEntry((float)uwModel.HoursSlept)
+                entries.Add(new ChartEntry(uwModel.HoursSlept)
                 {
                     Label = uwModel.Date.DayOfWeek.ToString().Substring(0, 3),
                     ValueLabel = uwModel.HoursSlept.ToString(),
